@@ -60,6 +60,7 @@ public static class Host
             prefab.SetActive(false);
             var spawner = new GameObject("Spawner").AddComponent<Spawner>();
             spawner.Spawn = prefab;
+            // Above the field, where a dropped copy waits for its Start.
             spawner.transform.position = new Vector3(0, camera.orthographicSize + 3, 0);
         }
     }
