@@ -17,9 +17,9 @@ public class Coins : MonoBehaviour
         var o = Camera.main.orthographicSize;
         //腳色 X 離開左邊螢幕之前
         //重設初始位置往右移動 1 單位
-        var angleX = Random.Range(-a * o + 1, a * o - 1);
+        var positionX = Random.Range(-a * o + 1, a * o - 1);
 
-        transform.position = new Vector3(angleX, o + 3, 0);
+        transform.position = new Vector3(positionX, o + 3, 0);
     }
 
     void Update()
