@@ -28,8 +28,6 @@ public class Coins : MonoBehaviour
         {
             return;
         }
-        //把 Aspect Ratio 代入 a
-        var a = Camera.main.aspect;
         //把 Orthographic Size 代入 o
         var o = Camera.main.orthographicSize;
         if (transform.position.y < -o)
